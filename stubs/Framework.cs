@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Web;
+using System.Web.Hosting;
 using Dot.StreamObject;
 using Ixlelin.Framework.UI;
 using Ixlelin.Framework.Util;
@@ -60,7 +61,9 @@ namespace Ixlelin.Framework.Util
 
         public static string DbName()
         {
-            return ConfigurationManager.AppSettings["DbName"];
+            // Outside a web host, System.Web's configuration can't read the program's own .config file.
+            return HostingEnvironment.IsHosted ? ConfigurationManager.AppSettings["DbName"]
+                : ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["DbName"].Value;
         }
     }
 
