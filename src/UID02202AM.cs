@@ -538,6 +538,7 @@ namespace Ixlelin.UserPanel
             objCondition.Equals("CDF_CLASS_CODE", _Entity.CDF_CLASS_CODE);
             objCondition.Equals("CDF_CODE", _Entity.CDF_CODE);
 
+            _DataPermission.TABLE_NAME = "ZNCDFTBM";
             _DataPermission.UpdateCondition(objCondition);
 
             Dot.StreamObject.EntityObject _EntityObject = Trans.RetrieveEntity(objRetrieveEntity);

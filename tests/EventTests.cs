@@ -5,11 +5,6 @@ namespace UID02202A.Tests
 {
     public class EventTests
     {
-        private static string[] With(string[] oRecord, params string[] oFields)
-        {
-            return oRecord.Concat(oFields).ToArray();
-        }
-
         private static void Rows(params string[] oKeys)
         {
             foreach (string cKey in oKeys)
@@ -23,7 +18,7 @@ namespace UID02202A.Tests
         public void AddNewStoresThePostedRecord()
         {
             Screen.Fresh();
-            string cPage = Screen.Post("ADDNEW", With(Screen.Record("UID02202A", "A", "AMT", "金額", "N"),
+            string cPage = Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "AMT", "金額", "N",
                 "Txt_ZNCDFTBM_ORDINAL=3", "Txt_ZNCDFTBM_CDF_LENGTH=12", "Txt_ZNCDFTBM_COLUMN_NULLABLE=True"));
             Assert.DoesNotContain("class=\"exception\"", cPage);
             Assert.Equal("AMT", Screen.Value(cPage, "Txt_ZNCDFTBM_CDF_CODE"));
@@ -39,7 +34,7 @@ namespace UID02202A.Tests
             Assert.Contains("<p class=\"exception\">CDF_NAME01 DataMiss </p>", Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "X", "", "C")));
             Assert.Contains("<p class=\"exception\">CDF_TP_CODE DataMiss </p>", Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "X", "N", "")));
             Assert.Contains("<p class=\"exception\">UID_CODE DataNotFd NOPROGRAM</p>", Screen.Post("ADDNEW", Screen.Record("NOPROGRAM", "A", "X", "N", "C")));
-            Assert.Contains("<p class=\"exception\">LABEL_ID DataNotFd lbl_NONE</p>", Screen.Post("ADDNEW", With(Screen.Record("UID02202A", "A", "X", "N", "C"), "Txt_ZNCDFTBM_LABEL_ID=lbl_NONE")));
+            Assert.Contains("<p class=\"exception\">LABEL_ID DataNotFd lbl_NONE</p>", Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "X", "N", "C", "Txt_ZNCDFTBM_LABEL_ID=lbl_NONE")));
             Assert.Equal("0", Screen.Sql("SELECT COUNT(*) FROM ZNCDFTBM"));
             Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "X", "N", "C"));
             Assert.Contains("<p class=\"exception\">UID_CODE DataExist UID02202A</p>", Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "X", "Other", "C")));
@@ -51,7 +46,7 @@ namespace UID02202A.Tests
         {
             Screen.Fresh();
             Rows("UID02202A/A/X");
-            string cPage = Screen.Post("UPDATE", With(Screen.Record("UID02202A", "A", "X", "New name", "D"), "Txt_ZNCDFTBM_CDF_DEFAULT=0"));
+            string cPage = Screen.Post("UPDATE", Screen.Record("UID02202A", "A", "X", "New name", "D", "Txt_ZNCDFTBM_CDF_DEFAULT=0"));
             Assert.Contains("<span id=\"Txt_ZNCDFTBM_UZCHG_USER\">USER1</span>", cPage);
             Assert.Equal("New name|D|0|USER1", Screen.Sql("SELECT CDF_NAME01 || '|' || CDF_TP_CODE || '|' || CDF_DEFAULT || '|' || ZCHG_USER FROM ZNCDFTBM WHERE ZCHG_DATE IS NOT NULL"));
         }

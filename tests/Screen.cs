@@ -73,10 +73,13 @@ namespace UID02202A.Tests
             return Page(USER, new[] { "IsPostBack=YES", "ZZEventArgs=" + cEvent }.Concat(oFields).ToArray());
         }
 
-        public static string[] Record(string cUid, string cClass, string cCode, string cName, string cType)
+        /// <summary>
+        /// The fields of a record, and any more fields.
+        /// </summary>
+        public static string[] Record(string cUid, string cClass, string cCode, string cName, string cType, params string[] oMore)
         {
             return new[] { "Txt_ZNCDFTBM_UID_CODE=" + cUid, "Txt_ZNCDFTBM_CDF_CLASS_CODE=" + cClass, "Txt_ZNCDFTBM_CDF_CODE=" + cCode,
-                "Txt_ZNCDFTBM_CDF_NAME01=" + cName, "Txt_ZNCDFTBM_CDF_TP_CODE=" + cType };
+                "Txt_ZNCDFTBM_CDF_NAME01=" + cName, "Txt_ZNCDFTBM_CDF_TP_CODE=" + cType }.Concat(oMore).ToArray();
         }
 
         /// <summary>
