@@ -5,15 +5,6 @@ namespace UID02202A.Tests
 {
     public class EventTests
     {
-        private static void Rows(params string[] oKeys)
-        {
-            foreach (string cKey in oKeys)
-            {
-                string[] oKey = cKey.Split('/');
-                Screen.Sql("INSERT INTO ZNCDFTBM (UID_CODE, CDF_CLASS_CODE, CDF_CODE, CDF_NAME01, CDF_TP_CODE) VALUES ('" + oKey[0] + "', '" + oKey[1] + "', '" + oKey[2] + "', 'N', 'C')");
-            }
-        }
-
         [Fact]
         public void AddNewStoresThePostedRecord()
         {
@@ -45,7 +36,7 @@ namespace UID02202A.Tests
         public void UpdateChangesTheRowOfTheKey()
         {
             Screen.Fresh();
-            Rows("UID02202A/A/X");
+            Screen.Rows("UID02202A/A/X");
             string cPage = Screen.Post("UPDATE", Screen.Record("UID02202A", "A", "X", "New name", "D", "Txt_ZNCDFTBM_CDF_DEFAULT=0"));
             Assert.Contains("<span id=\"Txt_ZNCDFTBM_UZCHG_USER\">USER1</span>", cPage);
             Assert.Equal("New name|D|0|USER1", Screen.Sql("SELECT CDF_NAME01 || '|' || CDF_TP_CODE || '|' || CDF_DEFAULT || '|' || ZCHG_USER FROM ZNCDFTBM WHERE ZCHG_DATE IS NOT NULL"));
@@ -55,7 +46,7 @@ namespace UID02202A.Tests
         public void UpdateOfAMissingOrUnknownKeyChangesNothing()
         {
             Screen.Fresh();
-            Rows("UID02202A/A/X");
+            Screen.Rows("UID02202A/A/X");
             Assert.Contains("<p class=\"exception\">UID_CODE DataNotFd </p>", Screen.Post("UPDATE", Screen.Record("UID02202A", "A", "Y", "New", "C")));
             Assert.Contains("<p class=\"exception\">CDF_CLASS_CODE DataMiss </p>", Screen.Post("UPDATE", Screen.Record("UID02202A", "", "X", "New", "C")));
             Assert.Equal("N", Screen.Sql("SELECT group_concat(CDF_NAME01) FROM ZNCDFTBM"));
@@ -65,7 +56,7 @@ namespace UID02202A.Tests
         public void DeleteRemovesTheRowAndShowsTheNext()
         {
             Screen.Fresh();
-            Rows("UID02202A/A/X", "UID02202A/B/Y");
+            Screen.Rows("UID02202A/A/X", "UID02202A/B/Y");
             string cPage = Screen.Post("DELETE", Screen.Record("UID02202A", "A", "X", "N", "C"));
             Assert.Equal("B/Y", Screen.Sql("SELECT group_concat(CDF_CLASS_CODE || '/' || CDF_CODE) FROM ZNCDFTBM"));
             Assert.Equal("Y", Screen.Value(cPage, "Txt_ZNCDFTBM_CDF_CODE"));
@@ -75,7 +66,7 @@ namespace UID02202A.Tests
         public void DeleteOfAMissingOrUnknownKeyRemovesNothing()
         {
             Screen.Fresh();
-            Rows("UID02202A/A/X");
+            Screen.Rows("UID02202A/A/X");
             Assert.Contains("<p class=\"exception\">CDF_CODE DataMiss </p>", Screen.Post("DELETE", Screen.Record("UID02202A", "A", "", "N", "C")));
             Assert.Contains("<p class=\"exception\">UID_CODE DataNotFd </p>", Screen.Post("DELETE", Screen.Record("UID02202A", "A", "Y", "N", "C")));
             Assert.Equal("1", Screen.Sql("SELECT COUNT(*) FROM ZNCDFTBM"));
@@ -85,7 +76,7 @@ namespace UID02202A.Tests
         public void RetrieveFindsTheFirstLastNextOrKeyedRecord()
         {
             Screen.Fresh();
-            Rows("P2/A/X2", "P1/A/X1", "P3/A/X3");
+            Screen.Rows("P2/A/X2", "P1/A/X1", "P3/A/X3");
             Assert.Equal("P1", Screen.Value(Screen.Post("RETRIEVE;FIRST"), "Txt_ZNCDFTBM_UID_CODE"));
             Assert.Equal("P3", Screen.Value(Screen.Post("RETRIEVE;LAST"), "Txt_ZNCDFTBM_UID_CODE"));
             Assert.Equal("P1", Screen.Value(Screen.Post("RETRIEVE;NEXT"), "Txt_ZNCDFTBM_UID_CODE"));
@@ -102,7 +93,7 @@ namespace UID02202A.Tests
             Assert.Contains("<p class=\"exception\">UID_CODE DataBlank DataBlank</p>", Screen.Post("RETRIEVE;FIRST"));
             Assert.Contains("<p class=\"exception\">UID_CODE DataBlank DataBlank</p>", Screen.Post("RETRIEVE;LAST"));
             Assert.Contains("<p class=\"exception\">UID_CODE DataEOF DataEOF</p>", Screen.Post("RETRIEVE;NEXT"));
-            Rows("P1/A/X1");
+            Screen.Rows("P1/A/X1");
             Assert.Contains("<p class=\"exception\">UID_CODE DataBOF DataBOF</p>", Screen.Post("RETRIEVE;PREV"));
         }
 

@@ -9,15 +9,6 @@ namespace UID02202A.Tests
 {
     public class GridTests
     {
-        private static void Rows(params string[] oRows)
-        {
-            foreach (string cRow in oRows)
-            {
-                string[] oRow = cRow.Split('/');
-                Screen.Sql("INSERT INTO ZNCDFTBM (UID_CODE, CDF_CLASS_CODE, CDF_CODE, CDF_NAME01, CDF_TP_CODE) VALUES ('" + oRow[0] + "', '" + oRow[1] + "', '" + oRow[2] + "', '" + oRow[3].Replace("'", "''") + "', 'C')");
-            }
-        }
-
         private static int GridRows(string cPage)
         {
             return cPage.Split(new[] { "value=\"RETRIEVE;PICKUP\"" }, 0).Length - 1;
@@ -50,7 +41,7 @@ namespace UID02202A.Tests
         public void TheGridShowsTenRowsWithTheirKeys()
         {
             Screen.Fresh();
-            Rows(Enumerable.Range(10, 12).Select(i => "P" + i + "/A/X/N").ToArray());
+            Screen.Rows(Enumerable.Range(10, 12).Select(i => "P" + i + "/A/X/N").ToArray());
             string cPage = Screen.Page(Screen.USER);
             Assert.Equal(10, GridRows(cPage));
             Assert.Contains("onclick=\"this.form.ZZEventOpts.value='" + PK("P10", "A", "X") + "'\">&gt;</button></td><td>P10</td><td>A</td><td>X</td><td>N</td><td>C</td>", cPage);
@@ -61,7 +52,7 @@ namespace UID02202A.Tests
         public void TheQuickLookupFiltersTheGridAndIsKept()
         {
             Screen.Fresh();
-            Rows("P1/A/KEEP/N", "P2/A/X/keeper", "P3/A/X/N");
+            Screen.Rows("P1/A/KEEP/N", "P2/A/X/keeper", "P3/A/X/N");
             string cPage = Screen.Post("RETRIEVE;LOOKUP", "Txt_Quick_Lookup=KEEP", "Txt_Quick_Field=ZZLOOKUP_ANY_COLUMN");
             Assert.Equal(2, GridRows(cPage));
             Assert.Equal("KEEP", Screen.Value(cPage, "ZZPanels.UID02202A.lookup"));
@@ -81,7 +72,7 @@ namespace UID02202A.Tests
         public void PickupShowsTheRowOfItsKey()
         {
             Screen.Fresh();
-            Rows("P1/A/X/First", "P2/B/Y/Second");
+            Screen.Rows("P1/A/X/First", "P2/B/Y/Second");
             string cPage = Screen.Post("RETRIEVE;PICKUP", "ZZEventOpts=" + PK("P2", "B", "Y"));
             Assert.Equal("Second", Screen.Value(cPage, "Txt_ZNCDFTBM_CDF_NAME01"));
             Assert.Equal("P2", Screen.Value(cPage, "ZZPanels.UID02202A.XUID_CODE"));
@@ -91,7 +82,7 @@ namespace UID02202A.Tests
         public void ActiveTabRestoresTheStageAndShowsTheRecord()
         {
             Screen.Fresh();
-            Rows("P1/A/X/First", "P2/B/Y/Second");
+            Screen.Rows("P1/A/X/First", "P2/B/Y/Second");
             string cPage = Screen.Post("RETRIEVE;ACTIVETAB", "ZZPanels.UID02202A.stage=S1", "Txt_ZNCDFTBM_CDF_CLASS_CODE=B", "Txt_ZNCDFTBM_CDF_CODE=Y");
             Assert.Equal("Second", Screen.Value(cPage, "Txt_ZNCDFTBM_CDF_NAME01"));
             Assert.Equal("S1", Screen.Value(cPage, "ZZVIEW_STAGEU_CODE"));
@@ -101,7 +92,7 @@ namespace UID02202A.Tests
         public void TheParentKeyIsCarriedAndLimitsEveryRetrieve()
         {
             Screen.Fresh();
-            Rows("P1/A/X/N", "P2/A/X/N", "P3/A/X/N");
+            Screen.Rows("P1/A/X/N", "P2/A/X/N", "P3/A/X/N");
             Assert.Equal("P2", Screen.Value(Screen.Page(Screen.USER, "ZZPanels.UID02604A.XUID_CODE=P2"), "ZZPanels.UID02604A.XUID_CODE"));
             Assert.Equal("P2", Screen.Value(Screen.Post("RETRIEVE;FIRST", "ZZPanels.UID02604A.XUID_CODE=P2"), "Txt_ZNCDFTBM_UID_CODE"));
             Assert.Equal("P2", Screen.Value(Screen.Post("RETRIEVE;LAST", "ZZPanels.UID02604A.XUID_CODE=P2"), "Txt_ZNCDFTBM_UID_CODE"));
@@ -111,13 +102,13 @@ namespace UID02202A.Tests
         public void SearchGivesTheMatchingRowsWithTheirKeys()
         {
             Screen.Fresh();
-            Rows("P1/A/X/N", "P2/B/Y/N", "P3/B/Z/N");
+            Screen.Rows("P1/A/X/N", "P2/B/Y/N", "P3/B/Z/N");
             UID02202AE oEntity = Search("ZNCDFTBM.CDF_CLASS_CODE", "B", "CDF_CODE", "Z");
             Assert.Equal("P3", oEntity.Wxf.Rows.Single()[0]);
             Assert.Equal(PK("P3", "B", "Z"), oEntity.Wxf.RowKeys.Single());
 
             Screen.Fresh("UPDATE");
-            Rows("P1/A/X/N");
+            Screen.Rows("P1/A/X/N");
             oEntity = Search();
             Assert.Equal("UID02202A NotAccessRight ", string.Join(";", oEntity.Exceptions.Select(oException => oException.Message)));
             Assert.Empty(oEntity.Wxf.Rows);
@@ -127,7 +118,7 @@ namespace UID02202A.Tests
         public void LookupClausesKeepToTheQueryColumnsAndBindTheirValues()
         {
             Screen.Fresh();
-            Rows("P1/A/X/O'Brien", "P2/A/Y/OBrien", "P3/B/Z/N");
+            Screen.Rows("P1/A/X/O'Brien", "P2/A/Y/OBrien", "P3/B/Z/N");
             Assert.Equal(3, Search("ZNCDFTBM.ZSECURITY_CODE1", "A", "NOPE", "A").Wxf.Rows.Count);
             Assert.Equal(new object[] { "P1", "P2" }, Search("ZZLOOKUP_ANY_COLUMN", "Brien").Wxf.Rows.Select(oRow => oRow[0]));
             Assert.Equal("P3", Search("ZZLOOKUP_ANY_COLUMN", "Z").Wxf.Rows.Single()[0]);

@@ -4,16 +4,11 @@ namespace UID02202A.Tests
 {
     public class RightsTests
     {
-        private static void Row(string cUid, string cCode, string cSecurity)
-        {
-            Screen.Sql("INSERT INTO ZNCDFTBM (UID_CODE, CDF_CLASS_CODE, CDF_CODE, CDF_NAME01, CDF_TP_CODE, ZSECURITY_CODE1) VALUES ('" + cUid + "', 'A', '" + cCode + "', 'N', 'C', '" + cSecurity + "')");
-        }
-
         [Fact]
         public void EachRightIsNeededForItsEvent()
         {
             Screen.Fresh("UPDATE");
-            Row("UID02202A", "X", "");
+            Screen.Rows("UID02202A/A/X");
             string cPage = Screen.Post("RETRIEVE;FIRST");
             Assert.Contains("<p class=\"exception\">UID02202A NotAccessRight </p>", cPage);
             Assert.Equal("", Screen.Value(cPage, "Txt_ZNCDFTBM_CDF_CODE"));
@@ -21,7 +16,7 @@ namespace UID02202A.Tests
             Assert.Contains("<p class=\"exception\">UID02202A NotAccessRight </p>", Screen.Page("UNKNOWN", "ZZEventArgs=RETRIEVE;FIRST"));
 
             Screen.Fresh("ACCESS");
-            Row("UID02202A", "X", "");
+            Screen.Rows("UID02202A/A/X");
             Assert.Contains("<p class=\"exception\">UID02202A NotAddnewRight </p>", Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "Y", "N", "C")));
             Assert.Contains("<p class=\"exception\">UID02202A NotUpdateRight </p>", Screen.Post("UPDATE", Screen.Record("UID02202A", "A", "X", "New", "C")));
             Assert.Contains("<p class=\"exception\">UID02202A NotDeleteRight </p>", Screen.Post("DELETE", Screen.Record("UID02202A", "A", "X", "N", "C")));
@@ -34,8 +29,7 @@ namespace UID02202A.Tests
             Screen.Fresh();
             Screen.Sql("INSERT INTO ZZDATAPERM (LOGON_ID, TABLE_NAME, SECURITY_CODE1, SECURITY_RIGHT) VALUES ('USER1', 'ZNCDFTBM', 'A', 30)");
             Screen.Sql("INSERT INTO ZUPRGHDM (UID_CODE) VALUES ('P1'), ('P2')");
-            Row("P1", "X", "A");
-            Row("P2", "Y", "B");
+            Screen.Rows("P1/A/X/N/A", "P2/A/Y/N/B");
             Assert.Equal("P1", Screen.Value(Screen.Post("RETRIEVE;LAST"), "Txt_ZNCDFTBM_UID_CODE"));
             Assert.Contains("<p class=\"exception\">UID_CODE DataNotFd </p>", Screen.Post("UPDATE", Screen.Record("P2", "A", "Y", "New", "C")));
             Assert.Contains("<p class=\"exception\">UID_CODE DataNotFd </p>", Screen.Post("DELETE", Screen.Record("P2", "A", "Y", "N", "C")));

@@ -52,6 +52,19 @@ namespace UID02202A.Tests
         }
 
         /// <summary>
+        /// ZNCDFTBM rows, each "UID_CODE/CDF_CLASS_CODE/CDF_CODE/CDF_NAME01/ZSECURITY_CODE1" (CDF_NAME01 is N and ZSECURITY_CODE1 empty when left out).
+        /// </summary>
+        public static void Rows(params string[] oRows)
+        {
+            foreach (string cRow in oRows)
+            {
+                string[] oRow = (cRow + "//").Split('/');
+                Sql("INSERT INTO ZNCDFTBM (UID_CODE, CDF_CLASS_CODE, CDF_CODE, CDF_NAME01, CDF_TP_CODE, ZSECURITY_CODE1) VALUES ('"
+                    + string.Join("', '", oRow[0], oRow[1], oRow[2], oRow[3] == "" ? "N" : oRow[3].Replace("'", "''"), "C", oRow[4]) + "')");
+            }
+        }
+
+        /// <summary>
         /// The page for a request of the session with the given "name=value" fields.
         /// </summary>
         public static string Page(string cLiveBlock, params string[] oFields)
