@@ -22,7 +22,7 @@ namespace UID02202A.Tests
         private static UID02202AE Search(params string[] oData)
         {
             UID02202AM oModel = new UID02202AM();
-            oModel.Trans = new StreamContext("UID02202A.Tests.db");
+            oModel.Trans = new StreamContext(ZZGeneral.DbName());
             oModel.ZZLOGON_ID = "USER1";
             oModel.Initialize();
             XEventArgs oEventArgs = new XEventArgs();

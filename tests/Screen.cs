@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Web;
+using Ixlelin.Framework.Util;
 using Ixlelin.UserPanel;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -17,6 +18,14 @@ namespace UID02202A.Tests
     {
         public const string USER = "LB0001";
 
+        /// <summary>
+        /// The database file that App.config names.
+        /// </summary>
+        private static string DbPath
+        {
+            get { return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, ZZGeneral.DbName()); }
+        }
+
         private static string Root([CallerFilePath] string cFile = "")
         {
             return Path.GetDirectoryName(Path.GetDirectoryName(cFile));
@@ -27,8 +36,7 @@ namespace UID02202A.Tests
         /// </summary>
         public static void Fresh(params string[] oRights)
         {
-            string cPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "UID02202A.Tests.db");
-            File.Delete(cPath);
+            File.Delete(DbPath);
             Sql(string.Join("\n", new[] { "db/schema.sql", "stubs/schema.sql", "db/UID02202A.sql" }.Select(cFile => File.ReadAllText(Path.Combine(Root(), cFile)))));
             Sql("INSERT INTO ZZLIVEBLK VALUES ('" + USER + "', 'USER1', 'zh-TW')");
             foreach (string cRight in oRights.Length > 0 ? oRights : new[] { "ACCESS", "ADDNEW", "UPDATE", "DELETE", "SECURITY_CODE" })
@@ -42,7 +50,7 @@ namespace UID02202A.Tests
         /// </summary>
         public static string Sql(string cSql)
         {
-            using (SqliteConnection oConnection = new SqliteConnection("Data Source=" + Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "UID02202A.Tests.db")))
+            using (SqliteConnection oConnection = new SqliteConnection("Data Source=" + DbPath))
             {
                 oConnection.Open();
                 SqliteCommand oCommand = oConnection.CreateCommand();
