@@ -203,7 +203,7 @@ namespace Ixlelin.UserPanel
             QueryRows Qry = new QueryRows(this.Trans);
 
             Qry.CommandText = oZZQLite.SQLStatement;
-            Qry.Top = 10;
+            Qry.Top = objEventArgs.Top + 1;
             Qry.Open();
             string _PK_DATA = "";
 
@@ -360,7 +360,7 @@ namespace Ixlelin.UserPanel
             }
 
             _DataPermission.AccessCondition(objCondition);
-            if (Dot.StreamObject.Util.IsNullOrEmpty(_Entity.UID_CODE) == false)
+            if (Dot.StreamObject.Util.IsNullOrEmpty(_Entity.UID_CODE) == false && objEventArgs.UDEF_CODE != "NEXT" && objEventArgs.UDEF_CODE != "PREV")
             {
                 objCondition.Equals("UID_CODE", _Entity.UID_CODE);
             }

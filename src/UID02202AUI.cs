@@ -88,9 +88,12 @@ public class UID02202AUI : BaseAction
 				oEntity.UID_CODE = _UID02202AV.ZZPanels["UID02604A","XUID_CODE"];
 			}
 
-			// Whatever branch ran, UID_CODE ends up as the XUID_CODE value of the UID02604A panel,
-			// so that value decides the record's first key part.
-			oEntity.UID_CODE = _UID02202AV.ZZPanels["UID02604A","XUID_CODE"];
+			// But for PICKUP, whose key comes whole from the picked row, UID_CODE ends up as the
+			// XUID_CODE value of the UID02604A panel, so that value decides the record's first key part.
+			if (cDefined_Code != "PICKUP")
+			{
+				oEntity.UID_CODE = _UID02202AV.ZZPanels["UID02604A","XUID_CODE"];
+			}
 
 			if (ZZGeneral.XRequest("lnk_ZNCDFTBM_UID_CODE") != "")
 			{
@@ -253,8 +256,7 @@ public class UID02202AUI : BaseAction
 		}
 		catch (LogisticException oExc)
 		{
-			// Only LogisticException reaches the view's exception list for the user. Other
-			// exceptions are only traced.
+			// A LogisticException reaches the view's exception list for the user as it is.
 			_UID02202AV.Exceptions.Add(oExc);
 			ZZTrace.Error(ZFILE_NAME, oExc);
 			// A failed rollback is logged and not rethrown, so the original error stays the one
@@ -263,6 +265,8 @@ public class UID02202AUI : BaseAction
 		}
 		catch (Exception oExc)
 		{
+			// Any other error reaches the user too, as a LogisticException with its message.
+			_UID02202AV.Exceptions.Add(new LogisticException("UID02202A", oExc.GetType().Name, oExc.Message));
 			ZZTrace.Error(ZFILE_NAME, oExc);
 			try{Trans.RollBack();} catch(Exception){}//ignore
 		}

@@ -80,6 +80,8 @@ namespace UID02202A.Tests
             Assert.Equal("P3", Screen.Value(Screen.Post("RETRIEVE;LAST"), "Txt_ZNCDFTBM_UID_CODE"));
             Assert.Equal("P1", Screen.Value(Screen.Post("RETRIEVE;NEXT"), "Txt_ZNCDFTBM_UID_CODE"));
             Assert.Equal("P1", Screen.Value(Screen.Post("RETRIEVE;CANCEL"), "Txt_ZNCDFTBM_UID_CODE"));
+            Assert.Equal("P2", Screen.Value(Screen.Post("RETRIEVE;NEXT", "ZZPanels.UID02604A.XUID_CODE=P1"), "Txt_ZNCDFTBM_UID_CODE"));
+            Assert.Equal("P1", Screen.Value(Screen.Post("RETRIEVE;PREV", "ZZPanels.UID02604A.XUID_CODE=P2"), "Txt_ZNCDFTBM_UID_CODE"));
             Assert.Equal("P2", Screen.Value(Screen.Post("RETRIEVE", "Txt_ZNCDFTBM_CDF_CODE=X2"), "Txt_ZNCDFTBM_UID_CODE"));
             Screen.Sql("INSERT INTO ZZSETTING VALUES ('ZZOrderByAsc', 'NO')");
             Assert.Equal("P3", Screen.Value(Screen.Post("RETRIEVE;FIRST"), "Txt_ZNCDFTBM_UID_CODE"));
@@ -123,7 +125,7 @@ namespace UID02202A.Tests
         {
             Screen.Fresh();
             Screen.Sql("CREATE TRIGGER FAILS AFTER INSERT ON ZNCDFTBM BEGIN SELECT RAISE(FAIL, 'fails'); END");
-            Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "X", "N", "C"));
+            Assert.Contains("<p class=\"exception\">UID02202A SqliteException ", Screen.Post("ADDNEW", Screen.Record("UID02202A", "A", "X", "N", "C")));
             Assert.Equal("0", Screen.Sql("SELECT COUNT(*) FROM ZNCDFTBM"));
         }
     }

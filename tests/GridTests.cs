@@ -38,14 +38,14 @@ namespace UID02202A.Tests
         }
 
         [Fact]
-        public void TheGridShowsTenRowsWithTheirKeys()
+        public void TheGridShowsItsPageOfRowsAndOneMoreWithTheirKeys()
         {
             Screen.Fresh();
-            Screen.Rows(Enumerable.Range(10, 12).Select(i => "P" + i + "/A/X/N").ToArray());
+            Screen.Rows(Enumerable.Range(10, 17).Select(i => "P" + i + "/A/X/N").ToArray());
             string cPage = Screen.Page(Screen.USER);
-            Assert.Equal(10, GridRows(cPage));
+            Assert.Equal(16, GridRows(cPage));
             Assert.Contains("onclick=\"this.form.ZZEventOpts.value='" + PK("P10", "A", "X") + "'\">&gt;</button></td><td>P10</td><td>A</td><td>X</td><td>N</td><td>C</td>", cPage);
-            Assert.DoesNotContain("<td>P20</td>", cPage);
+            Assert.DoesNotContain("<td>P26</td>", cPage);
         }
 
         [Fact]
@@ -72,7 +72,7 @@ namespace UID02202A.Tests
         public void PickupShowsTheRowOfItsKey()
         {
             Screen.Fresh();
-            Screen.Rows("P1/A/X/First", "P2/B/Y/Second");
+            Screen.Rows("P1/B/Y/First", "P2/B/Y/Second");
             string cPage = Screen.Post("RETRIEVE;PICKUP", "ZZEventOpts=" + PK("P2", "B", "Y"));
             Assert.Equal("Second", Screen.Value(cPage, "Txt_ZNCDFTBM_CDF_NAME01"));
             Assert.Equal("P2", Screen.Value(cPage, "ZZPanels.UID02202A.XUID_CODE"));
