@@ -89,7 +89,7 @@ namespace UID02202A.Tests
         }
 
         [Fact]
-        public void TheParentKeyIsCarriedAndLimitsEveryRetrieve()
+        public void TheParentKeyIsCarriedAndLimitsFirstAndLast()
         {
             Screen.Fresh();
             Screen.Rows("P1/A/X/N", "P2/A/X/N", "P3/A/X/N");
