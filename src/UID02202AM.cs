@@ -184,7 +184,7 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-            // 02.我把 QueryRows 的程式碼放這裡，
+            // 我把 QueryRows 的程式碼放這裡，
             Ixlelin.Framework.ZZSQLStatement oZZSQLStatement = new Ixlelin.Framework.ZZSQLStatement();
             oZZSQLStatement.Trans = this.Trans;
             oZZSQLStatement.UID_CODE = "UID02202A";
@@ -197,9 +197,6 @@ namespace Ixlelin.UserPanel
             oZZQLite.AddXWhereClause("", objEventArgs.Data["ColumnName3"], objEventArgs.Data["Value3"]);
             oZZQLite.Make();
 
-            int iRecPerPage = 0; // 每頁顯示筆數
-            int iNextPageStatus = 0; // 看是否需要按下 Next Page
-
             QueryRows Qry = new QueryRows(this.Trans);
 
             Qry.CommandText = oZZQLite.SQLStatement;
@@ -211,8 +208,7 @@ namespace Ixlelin.UserPanel
             oWxf.XDeclareStart();
             foreach (Dot.StreamObject.AttributeMapping oAttributeMapping in oZZQLite.AttributeMappings)
             {
-                Dot.StreamObject.AttributeMapping DSOoAttributeMapping = oAttributeMapping;
-                oWxf.XDeclare(DSOoAttributeMapping);
+                oWxf.XDeclare(oAttributeMapping);
             }
             oWxf.XDeclareFinal();
 
@@ -226,15 +222,14 @@ namespace Ixlelin.UserPanel
                 int i = 0;
                 foreach (Dot.StreamObject.AttributeMapping oAttributeMapping in oZZQLite.AttributeMappings)
                 {
-                    Dot.StreamObject.AttributeMapping DSOoAttributeMapping = oAttributeMapping;
                     object oItem = Qry[i];
-                    oWxf[DSOoAttributeMapping.Name] = oItem;
-                    ZZCOLUMN.getDefault(DSOoAttributeMapping.TableName, DSOoAttributeMapping.ColumnName);
+                    oWxf[oAttributeMapping.Name] = oItem;
+                    ZZCOLUMN.getDefault(oAttributeMapping.TableName, oAttributeMapping.ColumnName);
                     if (ZZCOLUMN.PK_COLUMN_BIT == true)
                     {
                         if (_PK_DATA != "") _PK_DATA = _PK_DATA + "|";
                         _PK_DATA = _PK_DATA + Framework.Util.ZZGeneral.Base64Encoder(
-                            DSOoAttributeMapping.ColumnName + "=" + oItem);
+                            oAttributeMapping.ColumnName + "=" + oItem);
                     }
                     i++;
                 }
