@@ -639,7 +639,7 @@ namespace Ixlelin.UserPanel
             return _Entity;
         }
 
-        public UID02202AE UserDefine(Ixlelin.Framework.Business.XEventArgs cMethod, UID02202AE _Entity)
+        public UID02202AE UserDefine(Ixlelin.Framework.Business.XEventArgs objEventArgs, UID02202AE _Entity)
         {
             return _Entity;
         }
