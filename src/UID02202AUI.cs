@@ -282,7 +282,6 @@ public class UID02202AUI : BaseAction
 	{
 		_UID02202AV.OnInit(objHttpContext);
 		base.DbName = _UID02202AV.DbName;
-		base.DbName = _UID02202AV.DbName;
 		base.ZZEventArgs = _UID02202AV.ZZEventArgs;
 		base.ZZVIEW_STATUS_CODE = _UID02202AV.ZZVIEW_STATUS_CODE;
 
