@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Web.UI; 
 using Ixlelin.Framework;
 using Ixlelin.Framework.Util; 
